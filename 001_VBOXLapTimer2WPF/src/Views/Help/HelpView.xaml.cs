@@ -1,0 +1,18 @@
+namespace VBOXLapTimer2.WPF.Views.Help;
+
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using VBOXLapTimer2.WPF.ViewModels.Help;
+
+/// <summary>
+/// Interaction logic for HelpView.xaml.
+/// </summary>
+public partial class HelpView : SplitButton
+{
+    public HelpView()
+    {
+        // Uses the same view model type as HelpGroup; whether both share one instance depends on
+        // its registration.
+        this.DataContext = Ioc.Default.GetService(typeof(HelpViewModel));
+        this.InitializeComponent();
+    }
+}
