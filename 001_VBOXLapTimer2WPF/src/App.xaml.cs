@@ -31,7 +31,6 @@ using System.Windows.Threading;
 using VBOXLapTimer2.Model.CAN;
 using VBOXLapTimer2.Model.GNSS;
 using VBOXLapTimer2.Model;
-using VBOXLapTimer2.Model.Can;
 
 using VBOXLapTimer2.DataAccess;
 using VBOXLapTimer2.EepromModelConverter;

@@ -21,12 +21,12 @@ public class SaveToSdViewModel : ObservableRecipient
 
     private readonly IWpfMediatorService _service;
 
-    private DriveInfoBase[] _availableDrives;
+    private IDriveInfo[] _availableDrives;
     private RelayCommand _cancelCommand;
 
     private string _fileName;
     private RelayCommand _saveCommand;
-    private DriveInfoBase _selectedDrive;
+    private IDriveInfo _selectedDrive;
 
     public SaveToSdViewModel(IWpfMediatorService service, IRLLogger logger, IFileSystem fileSystem, IDialogService dialogService)
     {
@@ -45,14 +45,14 @@ public class SaveToSdViewModel : ObservableRecipient
         set => SetProperty(ref _fileName, value);
     }
 
-    public DriveInfoBase[] AvailableDrives
+    public IDriveInfo[] AvailableDrives
     {
         get => _availableDrives;
         private set => SetProperty(ref _availableDrives, value);
     }
 
 
-    public DriveInfoBase SelectedDrive
+    public IDriveInfo SelectedDrive
     {
         get => _selectedDrive;
         set => SetProperty(ref _selectedDrive, value);
@@ -130,14 +130,14 @@ public class SaveToSdViewModel : ObservableRecipient
         }
     }
 
-    private string[] GetForOldConfigFiles(DirectoryInfoBase rootDirectory)
+    private string[] GetForOldConfigFiles(IDirectoryInfo rootDirectory)
     {
         return _fileSystem.Directory.GetFiles(rootDirectory.FullName, "*.rlc");
     }
 
     [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1310:Field should not contain underscore", Justification = "")]
     [SuppressMessage("Usage", "ERP022:Unobserved exception in a generic exception handler", Justification = "")]
-    private bool HandleOldConfigFiles(DriveInfoBase selectedDrive, string[] oldConfigFiles)
+    private bool HandleOldConfigFiles(IDriveInfo selectedDrive, string[] oldConfigFiles)
     {
         // Keeps only paths that contain ".rlc".
         oldConfigFiles = oldConfigFiles.Where(f => f.Contains(".rlc")).ToArray();

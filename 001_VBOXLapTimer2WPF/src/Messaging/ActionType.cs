@@ -1,0 +1,8 @@
+namespace VBOXLapTimer2.WPF.Messaging;
+
+public enum ActionType
+{
+    OpenSaveAsDialog,
+    OpenSaveToSdDialog,
+    CloseWindow,
+}
