@@ -2,7 +2,6 @@ namespace VBOXLapTimer2.EepromModelConverter.CAN;
 
 using Racelogic.Core;
 using VBOXLapTimer2.DataAccess;
-using VBOXLapTimer2.DataAccess.Exceptions;
 using VBOXLapTimer2.DataAccess.Model.CAN;
 using VBOXLapTimer2.DataAccess.Model.Metadata;
 using VBOXLapTimer2.MediatorService;
