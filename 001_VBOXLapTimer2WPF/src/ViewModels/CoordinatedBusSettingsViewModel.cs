@@ -38,6 +38,7 @@ public class CoordinatedBusSettingsViewModel : BusConfigCanViewModel, IExternall
     {
         var domain = this.service.BusSettings;
         this.Termination = domain.Termination;
+        this.Acknowledgement = domain.Acknowledged;
         this.SelectedBusRate = (FdRatesEnum)domain.BaudRate;
         // CanFdMode is set to null here rather than read from the domain, so flushing in this
         // state writes false.

@@ -28,13 +28,14 @@ public class SaveToSdViewModel : ObservableRecipient
     private RelayCommand _saveCommand;
     private IDriveInfo _selectedDrive;
 
-    public SaveToSdViewModel(IWpfMediatorService service, IRLLogger logger, IFileSystem fileSystem, IDialogService dialogService)
+    public SaveToSdViewModel(IWpfMediatorService service, IRLLogger logger, IFileSystem fileSystem, IDialogService dialogService, IUSBDeviceConnectionChangedNotifier usbNotifier)
     {
         _fileSystem = fileSystem;
 
         _service = service;
         _logger = logger;
         _dialogService = dialogService;
+        usbNotifier.USBDeviceConnectionChanged += Watcher_DevicesChanged;
         RefreshAvailableDrives();
         FileName = "config";
     }

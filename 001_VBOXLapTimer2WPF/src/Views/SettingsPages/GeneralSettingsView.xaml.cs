@@ -1,5 +1,7 @@
 namespace VBOXLapTimer2.WPF.Views.SettingsPages;
 
+using VBOXLapTimer2.WPF.ViewModels.SettingsPages;
+
 /// <summary>
 /// Interaction logic for GeneralSettingsView.xaml.
 /// </summary>
@@ -7,7 +9,9 @@ public partial class GeneralSettingsView : UserControl
 {
     public GeneralSettingsView()
     {
-        // No view model is assigned here, so the DataContext is inherited from the parent element.
+        // The logging options and the time zone each bind to their own view model from the container.
         this.InitializeComponent();
+        this.LogModePanel.DataContext = Ioc.Default.GetRequiredService<LogModeSettingsViewModel>();
+        this.TimeZoneSelection.DataContext = Ioc.Default.GetRequiredService<GpsSettingsViewModel>();
     }
 }
