@@ -12,7 +12,7 @@ namespace VBOXLapTimer2.WPF.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -26,7 +26,7 @@ namespace VBOXLapTimer2.WPF.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("VBOXLapTimer2.WPF.Properties.Resources", typeof(Resources).Assembly);
@@ -41,7 +41,7 @@ namespace VBOXLapTimer2.WPF.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -50,409 +50,409 @@ namespace VBOXLapTimer2.WPF.Properties {
             }
         }
         
-        internal static string About {
+        public static string About {
             get {
                 return ResourceManager.GetString("About", resourceCulture);
             }
         }
         
-        internal static string Actions_Group {
+        public static string Actions_Group {
             get {
                 return ResourceManager.GetString("Actions_Group", resourceCulture);
             }
         }
         
-        internal static string AddNewSignal {
+        public static string AddNewSignal {
             get {
                 return ResourceManager.GetString("AddNewSignal", resourceCulture);
             }
         }
         
-        internal static string ADestinationAndNameMustBeProvided {
+        public static string ADestinationAndNameMustBeProvided {
             get {
                 return ResourceManager.GetString("ADestinationAndNameMustBeProvided", resourceCulture);
             }
         }
         
-        internal static string ADriveMustBeSelectedAndANameProvided {
+        public static string ADriveMustBeSelectedAndANameProvided {
             get {
                 return ResourceManager.GetString("ADriveMustBeSelectedAndANameProvided", resourceCulture);
             }
         }
         
-        internal static string Auto {
+        public static string Auto {
             get {
                 return ResourceManager.GetString("Auto", resourceCulture);
             }
         }
         
-        internal static string AutoDetectCircuit {
+        public static string AutoDetectCircuit {
             get {
                 return ResourceManager.GetString("AutoDetectCircuit", resourceCulture);
             }
         }
         
-        internal static string AutomaticUpdates {
+        public static string AutomaticUpdates {
             get {
                 return ResourceManager.GetString("AutomaticUpdates", resourceCulture);
             }
         }
         
-        internal static string BaudRate {
+        public static string BaudRate {
             get {
                 return ResourceManager.GetString("BaudRate", resourceCulture);
             }
         }
         
-        internal static string BusSettings {
+        public static string BusSettings {
             get {
                 return ResourceManager.GetString("BusSettings", resourceCulture);
             }
         }
         
-        internal static string CanAcknowledge {
+        public static string CanAcknowledge {
             get {
                 return ResourceManager.GetString("CanAcknowledge", resourceCulture);
             }
         }
         
-        internal static string CanBus {
+        public static string CanBus {
             get {
                 return ResourceManager.GetString("CanBus", resourceCulture);
             }
         }
         
-        internal static string CanChannels {
+        public static string CanChannels {
             get {
                 return ResourceManager.GetString("CanChannels", resourceCulture);
             }
         }
         
-        internal static string CannotDeleteMultiplexorThatIsInUse {
+        public static string CannotDeleteMultiplexorThatIsInUse {
             get {
                 return ResourceManager.GetString("CannotDeleteMultiplexorThatIsInUse", resourceCulture);
             }
         }
         
-        internal static string CanSettings {
+        public static string CanSettings {
             get {
                 return ResourceManager.GetString("CanSettings", resourceCulture);
             }
         }
         
-        internal static string CanTermination {
+        public static string CanTermination {
             get {
                 return ResourceManager.GetString("CanTermination", resourceCulture);
             }
         }
         
-        internal static string ChannelLimitReached {
+        public static string ChannelLimitReached {
             get {
                 return ResourceManager.GetString("ChannelLimitReached", resourceCulture);
             }
         }
         
-        internal static string ChannelsUsed {
+        public static string ChannelsUsed {
             get {
                 return ResourceManager.GetString("ChannelsUsed", resourceCulture);
             }
         }
         
-        internal static string CheckForUpdates {
+        public static string CheckForUpdates {
             get {
                 return ResourceManager.GetString("CheckForUpdates", resourceCulture);
             }
         }
         
-        internal static string Clear {
+        public static string Clear {
             get {
                 return ResourceManager.GetString("Clear", resourceCulture);
             }
         }
         
-        internal static string ClearSettingsConfirmationMessage {
+        public static string ClearSettingsConfirmationMessage {
             get {
                 return ResourceManager.GetString("ClearSettingsConfirmationMessage", resourceCulture);
             }
         }
         
-        internal static string ClearSettingsConfirmationWindowName {
+        public static string ClearSettingsConfirmationWindowName {
             get {
                 return ResourceManager.GetString("ClearSettingsConfirmationWindowName", resourceCulture);
             }
         }
         
-        internal static string Edit {
+        public static string Edit {
             get {
                 return ResourceManager.GetString("Edit", resourceCulture);
             }
         }
         
-        internal static string EditSignal {
+        public static string EditSignal {
             get {
                 return ResourceManager.GetString("EditSignal", resourceCulture);
             }
         }
         
-        internal static string ErrorMovingOldConfigFiles {
+        public static string ErrorMovingOldConfigFiles {
             get {
                 return ResourceManager.GetString("ErrorMovingOldConfigFiles", resourceCulture);
             }
         }
         
-        internal static string ErrorReadingCircuitDatabase {
+        public static string ErrorReadingCircuitDatabase {
             get {
                 return ResourceManager.GetString("ErrorReadingCircuitDatabase", resourceCulture);
             }
         }
         
-        internal static string ErrorSaving {
+        public static string ErrorSaving {
             get {
                 return ResourceManager.GetString("ErrorSaving", resourceCulture);
             }
         }
         
-        internal static string ErrorSavingToSDCard {
+        public static string ErrorSavingToSDCard {
             get {
                 return ResourceManager.GetString("ErrorSavingToSDCard", resourceCulture);
             }
         }
         
-        internal static string ExitApplication {
+        public static string ExitApplication {
             get {
                 return ResourceManager.GetString("ExitApplication", resourceCulture);
             }
         }
         
-        internal static string Gates {
+        public static string Gates {
             get {
                 return ResourceManager.GetString("Gates", resourceCulture);
             }
         }
         
-        internal static string GateWidthMetres {
+        public static string GateWidthMetres {
             get {
                 return ResourceManager.GetString("GateWidthMetres", resourceCulture);
             }
         }
         
-        internal static string GeneralSettings {
+        public static string GeneralSettings {
             get {
                 return ResourceManager.GetString("GeneralSettings", resourceCulture);
             }
         }
         
-        internal static string Gps {
+        public static string Gps {
             get {
                 return ResourceManager.GetString("Gps", resourceCulture);
             }
         }
         
-        internal static string Help {
+        public static string Help {
             get {
                 return ResourceManager.GetString("Help", resourceCulture);
             }
         }
         
-        internal static string Help_Group {
+        public static string Help_Group {
             get {
                 return ResourceManager.GetString("Help_Group", resourceCulture);
             }
         }
         
-        internal static string Home_tab {
+        public static string Home_tab {
             get {
                 return ResourceManager.GetString("Home_tab", resourceCulture);
             }
         }
         
-        internal static string IgnoreFinishLineCount {
+        public static string IgnoreFinishLineCount {
             get {
                 return ResourceManager.GetString("IgnoreFinishLineCount", resourceCulture);
             }
         }
         
-        internal static string IgnoreStartLineCount {
+        public static string IgnoreStartLineCount {
             get {
                 return ResourceManager.GetString("IgnoreStartLineCount", resourceCulture);
             }
         }
         
-        internal static string Language {
+        public static string Language {
             get {
                 return ResourceManager.GetString("Language", resourceCulture);
             }
         }
         
-        internal static string LastSavedSettings {
+        public static string LastSavedSettings {
             get {
                 return ResourceManager.GetString("LastSavedSettings", resourceCulture);
             }
         }
         
-        internal static string LeapSeconds {
+        public static string LeapSeconds {
             get {
                 return ResourceManager.GetString("LeapSeconds", resourceCulture);
             }
         }
         
-        internal static string Load {
+        public static string Load {
             get {
                 return ResourceManager.GetString("Load", resourceCulture);
             }
         }
         
-        internal static string LoadSplits {
+        public static string LoadSplits {
             get {
                 return ResourceManager.GetString("LoadSplits", resourceCulture);
             }
         }
         
-        internal static string Logging {
+        public static string Logging {
             get {
                 return ResourceManager.GetString("Logging", resourceCulture);
             }
         }
         
-        internal static string LoggingOptions {
+        public static string LoggingOptions {
             get {
                 return ResourceManager.GetString("LoggingOptions", resourceCulture);
             }
         }
         
-        internal static string MultiplexorLimitReached {
+        public static string MultiplexorLimitReached {
             get {
                 return ResourceManager.GetString("MultiplexorLimitReached", resourceCulture);
             }
         }
         
-        internal static string Navigation_Group {
+        public static string Navigation_Group {
             get {
                 return ResourceManager.GetString("Navigation_Group", resourceCulture);
             }
         }
         
-        internal static string OneOrMoreFilesWereNotAbleToBeMoved {
+        public static string OneOrMoreFilesWereNotAbleToBeMoved {
             get {
                 return ResourceManager.GetString("OneOrMoreFilesWereNotAbleToBeMoved", resourceCulture);
             }
         }
         
-        internal static string RacelogicModule {
+        public static string RacelogicModule {
             get {
                 return ResourceManager.GetString("RacelogicModule", resourceCulture);
             }
         }
         
-        internal static string ResetSplits {
+        public static string ResetSplits {
             get {
                 return ResourceManager.GetString("ResetSplits", resourceCulture);
             }
         }
         
-        internal static string Save {
+        public static string Save {
             get {
                 return ResourceManager.GetString("Save", resourceCulture);
             }
         }
         
-        internal static string SaveAs {
+        public static string SaveAs {
             get {
                 return ResourceManager.GetString("SaveAs", resourceCulture);
             }
         }
         
-        internal static string SaveSplits {
+        public static string SaveSplits {
             get {
                 return ResourceManager.GetString("SaveSplits", resourceCulture);
             }
         }
         
-        internal static string SaveToSD {
+        public static string SaveToSD {
             get {
                 return ResourceManager.GetString("SaveToSD", resourceCulture);
             }
         }
         
-        internal static string seconds {
+        public static string seconds {
             get {
                 return ResourceManager.GetString("seconds", resourceCulture);
             }
         }
         
-        internal static string SelectChannelsToLog {
+        public static string SelectChannelsToLog {
             get {
                 return ResourceManager.GetString("SelectChannelsToLog", resourceCulture);
             }
         }
         
-        internal static string Serial {
+        public static string Serial {
             get {
                 return ResourceManager.GetString("Serial", resourceCulture);
             }
         }
         
-        internal static string SerialApplication {
+        public static string SerialApplication {
             get {
                 return ResourceManager.GetString("SerialApplication", resourceCulture);
             }
         }
         
-        internal static string SerialApplicationTip {
+        public static string SerialApplicationTip {
             get {
                 return ResourceManager.GetString("SerialApplicationTip", resourceCulture);
             }
         }
         
-        internal static string SerialDevice {
+        public static string SerialDevice {
             get {
                 return ResourceManager.GetString("SerialDevice", resourceCulture);
             }
         }
         
-        internal static string SerialDeviceType {
+        public static string SerialDeviceType {
             get {
                 return ResourceManager.GetString("SerialDeviceType", resourceCulture);
             }
         }
         
-        internal static string SettingsFile {
+        public static string SettingsFile {
             get {
                 return ResourceManager.GetString("SettingsFile", resourceCulture);
             }
         }
         
-        internal static string StartFinishAsStart {
+        public static string StartFinishAsStart {
             get {
                 return ResourceManager.GetString("StartFinishAsStart", resourceCulture);
             }
         }
         
-        internal static string TimeZone {
+        public static string TimeZone {
             get {
                 return ResourceManager.GetString("TimeZone", resourceCulture);
             }
         }
         
-        internal static string UnableToAddSignal {
+        public static string UnableToAddSignal {
             get {
                 return ResourceManager.GetString("UnableToAddSignal", resourceCulture);
             }
         }
         
-        internal static string UnableToSave {
+        public static string UnableToSave {
             get {
                 return ResourceManager.GetString("UnableToSave", resourceCulture);
             }
         }
         
-        internal static string Updates {
+        public static string Updates {
             get {
                 return ResourceManager.GetString("Updates", resourceCulture);
             }
         }
         
-        internal static string Video {
+        public static string Video {
             get {
                 return ResourceManager.GetString("Video", resourceCulture);
             }
