@@ -1,8 +1,10 @@
 namespace VBOXLapTimer2.Tests;
 
 using System.IO.Abstractions.TestingHelpers;
+using System.Reflection;
 using Racelogic.DataSource;
 using Racelogic.DataSource.Can;
+using Racelogic.Utilities;
 using Racelogic.WPF.Controls.CAN.Enums;
 using VBOXLapTimer2.DataAccess;
 using VBOXLapTimer2.EepromModelConverter;
@@ -121,6 +123,32 @@ public class MediatorServiceTests
         var loaded = this.CreateService(EmptyModel());
         loaded.LoadFromFile("/config.rlc");
         Assert.Equivalent(new BusSettings { BaudRate = 125000, Termination = true, Acknowledged = true, SupportsFlexibleDatarate = true, DataRate = 8000000 }, loaded.BusSettings, strict: true);
+    }
+
+    [Fact]
+    public void LoadedBusSettingsAreSavedUnchanged()
+    {
+        static BusSettings Bus() => new() { BaudRate = 250000, Termination = true, Acknowledged = true, SupportsFlexibleDatarate = true, DataRate = 4000000 };
+        var service = this.CreateService(new SettingsModel(new CanSettings(Bus(), new())));
+        var synchroniser = new Synchroniser();
+        _ = new CoordinatedBusSettingsViewModel(service, synchroniser);
+
+        synchroniser.LoadFromDomain();
+        synchroniser.SaveToDomain();
+
+        Assert.Equivalent(Bus(), service.BusSettings, strict: true);
+    }
+
+    [Fact]
+    public void SaveToSdReportsAnOldFileItCannotMoveOffTheCard()
+    {
+        // Save itself shows WPF message boxes, so the move it starts with is called directly.
+        this.fileSystem.AddFile("/config.rlc", new MockFileData([1]) { Attributes = FileAttributes.ReadOnly });
+        var saveToSd = new SaveToSdViewModel(null, null, this.fileSystem, null, new USBDeviceConnectionChangedNotifier(new USBDeviceWatcher()));
+        var moveOldFiles = typeof(SaveToSdViewModel).GetMethod("HandleOldConfigFiles", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+        Assert.False((bool)moveOldFiles.Invoke(saveToSd, [this.fileSystem.DriveInfo.New("/"), new[] { "/config.rlc" }])!);
+        Assert.True(this.fileSystem.File.Exists("/config.rlc"));
     }
 
     [Theory]

@@ -40,9 +40,7 @@ public class CoordinatedBusSettingsViewModel : BusConfigCanViewModel, IExternall
         this.Termination = domain.Termination;
         this.Acknowledgement = domain.Acknowledged;
         this.SelectedBusRate = (FdRatesEnum)domain.BaudRate;
-        // CanFdMode is set to null here rather than read from the domain, so flushing in this
-        // state writes false.
-        this.CanFdMode = null;
+        this.CanFdMode = domain.SupportsFlexibleDatarate;
         this.SelectedDataRate = (FdRatesEnum)domain.DataRate;
     }
 }

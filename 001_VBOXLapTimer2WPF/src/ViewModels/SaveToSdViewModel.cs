@@ -171,15 +171,15 @@ public class SaveToSdViewModel : ObservableRecipient
                     // File.Copy without overwrite throws if the destination exists. The catch then
                     // keeps the original and reports failure.
                     _fileSystem.File.Copy(file, destination);
+                    // The original is deleted only after its copy has succeeded. A file that
+                    // can't be deleted stays in the root and is reported as not moved.
+                    _fileSystem.File.Delete(file);
                 }
                 catch
                 {
                     result = false;
                     continue;
                 }
-
-                // The original is deleted only after its copy has succeeded.
-                _fileSystem.File.Delete(file);
             }
         }
 

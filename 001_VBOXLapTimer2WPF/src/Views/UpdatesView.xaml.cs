@@ -16,7 +16,10 @@ public partial class UpdatesView : SplitButton
         this.InitializeComponent();
 
         var vm = ((UpdatesViewModel)this.DataContext);
-        // The automatic update check, when enabled, runs as soon as this button is constructed.
-        vm.RunUpdateIfAutomaticUpdatesEnabled(Window.GetWindow(this));
+        // The automatic update check, when enabled, runs once, when this button first loads into
+        // its window, so that the check's dialogs are owned by that window.
+        RoutedEventHandler runOnce = null;
+        runOnce = (_, _) => { this.Loaded -= runOnce; vm.RunUpdateIfAutomaticUpdatesEnabled(Window.GetWindow(this)); };
+        this.Loaded += runOnce;
     }
 }

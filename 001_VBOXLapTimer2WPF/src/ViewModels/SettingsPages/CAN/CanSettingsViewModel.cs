@@ -159,12 +159,13 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
 
         public void Receive(EditSignalMessage message)
         {
+            // Set first, because setting the visibility recomputes Title from it.
+            SignalEditorInboundSignal = message.Value;
             // An encrypted signal is never opened in the editor. A null value, meaning a new
             // signal, shows the editor.
             SignalEditorVisibility = (message.Value?.IsEncrypted == true) ? Visibility.Collapsed : Visibility.Visible;
             // Clears any earlier result so it cannot be taken as the result of this edit.
             SignalEditorOutboundSignal = null;
-            SignalEditorInboundSignal = message.Value;
         }
     }
 }
