@@ -22,7 +22,7 @@ public class ViewTests
 
         Assembly program = typeof(Resources).Assembly;
         int found = 0;
-        foreach (string file in Directory.GetFiles(Path.Combine(root.FullName, "001_VBOXLapTimer2WPF", "src"), "*.xaml", SearchOption.AllDirectories))
+        foreach (string file in Directory.GetFiles(Path.Combine(root.FullName, "VBOXLapTimer2.WPF"), "*.xaml", SearchOption.AllDirectories))
         {
             string xaml = File.ReadAllText(file);
             var namespaces = Regex.Matches(xaml, @"xmlns:(\w+)=""clr-namespace:([\w.]+)""").ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
