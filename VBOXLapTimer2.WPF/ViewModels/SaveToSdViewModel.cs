@@ -102,7 +102,7 @@ public class SaveToSdViewModel : ObservableRecipient
         {
             // Old files are moved before the new file is written, so the new save is not swept
             // into the backup folder.
-            bool fileOperationComplete = HandleOldConfigFiles(SelectedDrive, GetForOldConfigFiles(SelectedDrive.RootDirectory));
+            bool fileOperationComplete = HandleOldConfigFiles(SelectedDrive, GetOldConfigFiles(SelectedDrive.RootDirectory));
 
             if (!fileOperationComplete)
             {
@@ -131,7 +131,7 @@ public class SaveToSdViewModel : ObservableRecipient
         }
     }
 
-    private string[] GetForOldConfigFiles(IDirectoryInfo rootDirectory)
+    private string[] GetOldConfigFiles(IDirectoryInfo rootDirectory)
     {
         return _fileSystem.Directory.GetFiles(rootDirectory.FullName, "*.rlc");
     }

@@ -29,13 +29,13 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
         private readonly MultiplexorLimitFilter multiplexorLimitFilter;
         private readonly UserSignalAutoSelector userSignalAutoSelector;
 
-        private CanFdFullSignal signalEditorInboundSignalBackingField;
-        private CanFdFullSignal signalEditorOutboundSignalBackingField;
-        private Dictionary<CanSourceTypes, UserControl> supportedSourceTypeControlsBackingField = new();
-        private Visibility signalEditorVisibilityBackingField = Visibility.Collapsed;
-        private string titleBackingField = string.Empty;
-        private uint maxMultiplexorsBackingField = 2;
-        private uint maxSignalsBackingField = 32;
+        private CanFdFullSignal signalEditorInboundSignal;
+        private CanFdFullSignal signalEditorOutboundSignal;
+        private Dictionary<CanSourceTypes, UserControl> supportedSourceTypeControls = new();
+        private Visibility signalEditorVisibility = Visibility.Collapsed;
+        private string title = string.Empty;
+        private uint maxMultiplexors = 2;
+        private uint maxSignals = 32;
 
         public CanSettingsViewModel()
         {
@@ -49,7 +49,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
             canFdSignalFilter = new CanFdSignalFilter(explorer);
 
             var vehicleDatabaseSignalPicker = new VehicleSignalPicker() { DataContext = VehiclePicker };
-            var userSignalSignalPicker = new UserConfigurableControl() { DataContext = explorer };
+            var userSignalPicker = new UserConfigurableControl() { DataContext = explorer };
             var canModuleSignalPicker = new RacelogicModuleControl() { DataContext = Ioc.Default.GetRequiredService<ModuleControlViewModel>() };
 
             // Keys are flag combinations, so one picker control serves several source types.
@@ -57,7 +57,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
             SupportedSourceTypeControls = new Dictionary<CanSourceTypes, UserControl>
             {
                 { CanSourceTypes.VehicleFeatures | CanSourceTypes.PreciseDatabase, vehicleDatabaseSignalPicker },
-                { CanSourceTypes.VbMessage | CanSourceTypes.CustomDbc | CanSourceTypes.GenericObd | CanSourceTypes.KnownObd, userSignalSignalPicker },
+                { CanSourceTypes.VbMessage | CanSourceTypes.CustomDbc | CanSourceTypes.GenericObd | CanSourceTypes.KnownObd, userSignalPicker },
                 { CanSourceTypes.CanModule, canModuleSignalPicker },
             };
 
@@ -81,34 +81,34 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
 
         public Dictionary<CanSourceTypes, UserControl> SupportedSourceTypeControls
         {
-            get => supportedSourceTypeControlsBackingField;
-            set => SetProperty(ref supportedSourceTypeControlsBackingField, value);
+            get => supportedSourceTypeControls;
+            set => SetProperty(ref supportedSourceTypeControls, value);
         }
 
         public CanFdFullSignal SignalEditorInboundSignal
         {
-            get => signalEditorInboundSignalBackingField;
-            set => SetProperty(ref signalEditorInboundSignalBackingField, value);
+            get => signalEditorInboundSignal;
+            set => SetProperty(ref signalEditorInboundSignal, value);
         }
 
         public CanFdFullSignal SignalEditorOutboundSignal
         {
-            get => signalEditorOutboundSignalBackingField;
-            set => SetProperty(ref signalEditorOutboundSignalBackingField, value);
+            get => signalEditorOutboundSignal;
+            set => SetProperty(ref signalEditorOutboundSignal, value);
         }
 
         public string Title
         {
-            get => titleBackingField;
-            set => SetProperty(ref titleBackingField, value);
+            get => title;
+            set => SetProperty(ref title, value);
         }
 
         public Visibility SignalEditorVisibility
         {
-            get => signalEditorVisibilityBackingField;
+            get => signalEditorVisibility;
             set
             {
-                SetProperty(ref signalEditorVisibilityBackingField, value);
+                SetProperty(ref signalEditorVisibility, value);
                 // Title is recomputed only when visibility is set. A null inbound signal at that
                 // moment means a new signal is being added.
                 Title = SignalEditorInboundSignal == null ? Resources.AddNewSignal : Resources.EditSignal;
@@ -117,14 +117,14 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
 
         public uint MaxMultiplexors
         {
-            get => maxMultiplexorsBackingField;
-            set => SetProperty(ref maxMultiplexorsBackingField, value);
+            get => maxMultiplexors;
+            set => SetProperty(ref maxMultiplexors, value);
         }
 
         public uint MaxSignals
         {
-            get => maxSignalsBackingField;
-            set => SetProperty(ref maxSignalsBackingField, value);
+            get => maxSignals;
+            set => SetProperty(ref maxSignals, value);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
         /// </summary>
         public bool SupportsMultiplexors
         {
-            get => maxMultiplexorsBackingField != 0;
+            get => maxMultiplexors != 0;
         }
 
         public int SelectedChannelCount => selectedSignalsViewModel.SelectedSignals.Count;

@@ -86,7 +86,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
         private void RefreshVehicleDatabase(int remaining)
         {
             // If any multiplexed signal is already selected in the picker, nothing is disabled.
-            bool isSelectedSignalDifferentModel = picker.WrappedSignals.Any(wrapper =>
+            bool isMultiplexedSignalSelected = picker.WrappedSignals.Any(wrapper =>
                 wrapper.IsSelected && wrapper.Signal?.MultiplexorType == MultiplexorType.MultiplexedSignal);
 
             // With no model selected the count is 0, so nothing is disabled.
@@ -94,7 +94,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
 
             // This checks the whole model. A model with 3 multiplexors and 2 remaining disables
             // all of its multiplexed signals.
-            var disable = !isSelectedSignalDifferentModel && multiplexorCount > remaining;
+            var disable = !isMultiplexedSignalSelected && multiplexorCount > remaining;
 
             foreach (var wrapper in picker.WrappedSignals.Where(static w => w.Signal?.MultiplexorType == MultiplexorType.MultiplexedSignal))
             {
