@@ -22,8 +22,8 @@ namespace VBOXLapTimer2.WPF.ViewModels.Help
             var response = QueryVehicleDbVersionMessage.Create();
             // Send is synchronous, so the reply is read straight after it.
             WeakReferenceMessenger.Default.Send(response);
-            // Item2 is printed before Item1. A reply of (5, 2) gives "2.5".
-            string? vehicleDbVersion = $"{response.Response.Item2}.{response.Response.Item1}";
+            // The version is printed before the manufacturer.
+            string? vehicleDbVersion = $"{response.Response.Version}.{response.Response.Manufacturer}";
 
             VehicleDatabaseVersion = "Vehicle database version " + vehicleDbVersion;
             SoftwareVersion = "VBOX Lap Timer Setup v" + assemblyVersion;

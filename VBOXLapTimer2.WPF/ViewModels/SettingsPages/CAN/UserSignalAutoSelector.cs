@@ -62,7 +62,7 @@ namespace VBOXLapTimer2.WPF.ViewModels.SettingsPages.CAN
             return message.Signal != null
                    && message.Token == NewSignalToken           // New Signal
                    && message.Original == null                  // Not an existing signal
-                   && message.GetProperty<bool>(DiscardProperty).Item1 == false; // Not flagged to reject. e.g. if User cancelled, or pressed delete
+                   && message.GetProperty<bool>(DiscardProperty).Value == false; // Not flagged to reject. e.g. if User cancelled, or pressed delete
         }
 
         private static string[] BuildSignalPath(CanFdFullSignal signal)
