@@ -28,8 +28,7 @@ public class DomainConverter : IDomainConverter
         // The CAN payload and its metadata come from one pass, so metadata entry i stays aligned
         // with signal slot i.
         var (canEeprom, canMetadata) = domain.CanSettings.ToEepromWithMetadata(encryptSignals, _cryptoHandler);
-        var metadata = new SoftwareMetadataEeprom(canMetadata);
-        return (new DataBlockEepromV1(canEeprom), metadata);
+        return (new DataBlockEepromV1(canEeprom), new SoftwareMetadataEeprom(canMetadata));
     }
 
     public SettingsModel CreateDomain(

@@ -68,9 +68,7 @@ namespace VBOXLapTimer2.WPF
                     WeakReferenceMessenger.Default.Send(ReloadVehicleDbMessage.Create());
                 }
 
-                Task<CheckForUpdates.Result> getUpdatesTask = new CheckForUpdates(_product, Assembly.GetEntryAssembly(), _applicationTitle).GetAsync();
-
-                CheckForUpdates.Result result = await getUpdatesTask;
+                CheckForUpdates.Result result = await new CheckForUpdates(_product, Assembly.GetEntryAssembly(), _applicationTitle).GetAsync();
 
                 // On error or nothing to do, only a user-started check shows a window; automatic
                 // checks stay silent.

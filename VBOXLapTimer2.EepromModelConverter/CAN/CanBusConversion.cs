@@ -15,7 +15,7 @@ internal static class CanBusConversion
     internal static BusSettings ToDomain(this CanBusEeprom eeprom)
         => new()
         {
-            BaudRate = (uint)eeprom.BaudRate * 1000,
+            BaudRate = eeprom.BaudRate * 1000,
             Termination = eeprom.CanTermination != 0,
             Acknowledged = eeprom.CanAcknowledgement != 0,
             SupportsFlexibleDatarate = eeprom.SupportsCanFd != 0,

@@ -52,7 +52,7 @@ internal static class CanSignalsConverter
                 {
                     // This is an unencrypted slot. A slot that holds 0xFF followed only by zeros
                     // counts as empty and is skipped.
-                    unencryptedSignals.Add(((IUnencryptedSignalEeprom)(UnencryptedSignalEeprom)StructureFunctions.Create(signalBytes, typeof(UnencryptedSignalEeprom)), eeproms.metadatas[i]).ToDomain());
+                    unencryptedSignals.Add(((IUnencryptedSignalEeprom)StructureFunctions.Create(signalBytes, typeof(UnencryptedSignalEeprom)), eeproms.metadatas[i]).ToDomain());
                 }
             }
             else

@@ -37,8 +37,8 @@ internal static class EncryptedSignalConverter
             domain.Maximum,
             domain.Minimum,
             data3,
-            ConversionHelperFunctions.FitToMarshaledArray<EncryptedSignalEeprom, byte>("name", Encoding.UTF8.GetBytes(domain.Name), (byte)0, 0),
-            ConversionHelperFunctions.FitToMarshaledArray<EncryptedSignalEeprom, byte>("units", Encoding.UTF8.GetBytes(domain.Units), (byte)0, 0));
+            ConversionHelperFunctions.FitToMarshaledArray<EncryptedSignalEeprom, byte>("name", Encoding.UTF8.GetBytes(domain.Name), 0, 0),
+            ConversionHelperFunctions.FitToMarshaledArray<EncryptedSignalEeprom, byte>("units", Encoding.UTF8.GetBytes(domain.Units), 0, 0));
     }
 
     public static UnencryptedCanSignal ToDomain(this (EncryptedSignalEeprom eeprom, SignalMetadataEeprom meta) eeprom, ICryptographyHandler cryptoHandler)

@@ -25,8 +25,7 @@ public static class SoftwareMetadataConversion
     public static Version? GetSoftwareVersion(this SoftwareMetadataEeprom eeprom)
     {
         // An empty or unparsable version string yields null instead of throwing.
-        var success = Version.TryParse(eeprom.SoftwareVersion.AsStringAndTrim(), out var version);
-        return success ? version : null;
+        return Version.TryParse(eeprom.SoftwareVersion.AsStringAndTrim(), out var version) ? version : null;
     }
 
     /// <summary>Converts the given byte array to the vehicle ECU database version as string.</summary>

@@ -46,14 +46,12 @@ public class BaseMediatorService : IMediatorService
     /// </summary>
     public byte[] SaveToByteArray(SettingsModel settingsModel)
     {
-        var settingsEEProm = GenerateSettingsEEProm(settingsModel);
-        return StructureFunctions.StructureToByteArray(settingsEEProm);
+        return StructureFunctions.StructureToByteArray(GenerateSettingsEEProm(settingsModel));
     }
     
     public byte[] SaveToByteArray(SettingsModel settingsModel, bool encryptFile, bool encryptSignals)
     {
-        var settingsEEProm = GenerateSettingsEEProm(settingsModel, encryptFile, encryptSignals);
-        return StructureFunctions.StructureToByteArray(settingsEEProm);
+        return StructureFunctions.StructureToByteArray(GenerateSettingsEEProm(settingsModel, encryptFile, encryptSignals));
     }
 
     /// <summary>
@@ -71,9 +69,7 @@ public class BaseMediatorService : IMediatorService
         
         // The null-forgiving operator relies on settingsEeprom having a value whenever the error
         // is NoError.
-        var domain = this.Converter.CreateDomain(metaData, settingsEeprom!.Value.SoftwareMetadata);
-        
-        return domain;
+        return this.Converter.CreateDomain(metaData, settingsEeprom!.Value.SoftwareMetadata);
     }
 
     /// <summary>
@@ -84,9 +80,7 @@ public class BaseMediatorService : IMediatorService
     {
         var (dataBlockEepromV1, softwareBlock) = this.Converter.CreateEeproms(settings, encryptSignals);
         
-        var settingsEeprom = this.DataAccessProvider.CreateRootEeprom(dataBlockEepromV1, softwareBlock, encryptFile);
-
-        return settingsEeprom;
+        return this.DataAccessProvider.CreateRootEeprom(dataBlockEepromV1, softwareBlock, encryptFile);
     }
     
     private RaceLogicConfigHeaderEeprom RaceLogicConfigHeaderEepromFromDomain(byte[] encryptedData, byte[] encryptionKey)
@@ -98,7 +92,7 @@ public class BaseMediatorService : IMediatorService
             fileVersion = 1,
             payLoadVersion = new byte[6] {0, 0, 0, 0, 0, 1},
             payLoadChecksum =
-                (ushort)Checksum.Calculate(new List<byte>(encryptedData), (uint)encryptedData.Length, 0x1021, 0),
+                Checksum.Calculate(new List<byte>(encryptedData), (uint)encryptedData.Length, 0x1021, 0),
             keyPart = encryptionKey.Take(4).ToArray(),
             reserved = new byte[9]
         };
@@ -109,8 +103,6 @@ public class BaseMediatorService : IMediatorService
     /// </summary>
     public SettingsModel CreateNewDomainModel()
     {
-        var settings = new SettingsModel(new LogModeSettings(), new GnssSettings(), new CanSettings(new(), new CanSignalsSettings()));
-
-        return settings;
+        return new SettingsModel(new LogModeSettings(), new GnssSettings(), new CanSettings(new(), new CanSignalsSettings()));
     }
 }

@@ -16,8 +16,7 @@ public class CryptographyHandler : ICryptographyHandler
 
     public byte[] DecryptData(byte[] partialKey, byte[] data)
     {
-        var encryptor = new TripleDESEncryption();
-        return encryptor.DecryptWithPartialKey(data, partialKey, System.Security.Cryptography.PaddingMode.None, UnitType.VBox);
+        return new TripleDESEncryption().DecryptWithPartialKey(data, partialKey, System.Security.Cryptography.PaddingMode.None, UnitType.VBox);
     }
 
     /// <summary>
@@ -72,8 +71,7 @@ public class CryptographyHandler : ICryptographyHandler
     /// </summary>
     public byte[] DecryptSignalFields(byte[] data1, byte[] data2, byte[] data3)
     {
-        var decoder = new TripleDESEncryption();
         // The arguments go in the same order as in EncryptRlcSignal.
-        return decoder.DecryptRlcSignal(data2, data3, data1);
+        return new TripleDESEncryption().DecryptRlcSignal(data2, data3, data1);
     }
 }

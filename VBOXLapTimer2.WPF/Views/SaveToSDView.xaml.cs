@@ -19,10 +19,9 @@ public partial class SaveToSDView : Window, IRecipient<RequestActionMessage>
         this.InitializeComponent();
         WeakReferenceMessenger.Default.RegisterAll(this);
 
-        var vm = ((SaveToSdViewModel)this.DataContext);
         // The drive list is filled once here because change monitoring starts only after the
         // window has loaded.
-        vm.RefreshAvailableDrives();
+        ((SaveToSdViewModel)this.DataContext).RefreshAvailableDrives();
 
         this.Loaded += this.StartListening;
         this.Closed += this.CleanUp;
@@ -57,8 +56,7 @@ public partial class SaveToSDView : Window, IRecipient<RequestActionMessage>
         // Each removable media change re-reads the available drives through the view model.
         DiskUtils.RemovableMediaRegisterForChangeNotificationsAndStartMonitoring(this, () =>
         {
-            var vm = ((SaveToSdViewModel)this.DataContext);
-            vm.RefreshAvailableDrives();
+            ((SaveToSdViewModel)this.DataContext).RefreshAvailableDrives();
         });
     }
 
